@@ -197,7 +197,7 @@ public class LevelManager : MonoBehaviour
                 // presses Play.
                 PlayerPrefs.SetInt("MaxFailedAnswer",MinLevelPassNumber[level]);
 
-                pop_up.GeneralLevelPlayMessage("Level " + (level + 1), "Tagret\nClear " + MinPasses + " Questions", 1,"10 Answers : 3 Stars \n9 Answers: 2 Stars\n8 Answers : 1 Star");
+                pop_up.GeneralLevelPlayMessage("Level " + (level + 1), "Target\nClear " + MinPasses + " Questions", 1,"10 Answers : 3 Stars \n9 Answers: 2 Stars\n8 Answers : 1 Star");
                 
              
 

@@ -67,9 +67,9 @@ public class MainMenuManager : MonoBehaviour
     public void MailSend()
     {
         string email = "support@studio.example";
-       // The OS and device model are added to the subject with no separator after it. The subject
+       // The OS and device model are added to the subject after a space. The subject
        // is URI-escaped so spaces and the ampersand do not break the mailto query.
-       string subject = "Support for IQ Genius: True & False Facts" + SystemInfo.operatingSystem + " " + SystemInfo.deviceModel;
+       string subject = "Support for IQ Genius: True & False Facts " + SystemInfo.operatingSystem + " " + SystemInfo.deviceModel;
        Application.OpenURL("mailto:" + email + "?subject=" + System.Uri.EscapeDataString(subject));
        GetComponent<AudioSource>().PlayOneShot(_sfxButtonClick);
     }

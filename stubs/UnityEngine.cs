@@ -292,37 +292,35 @@ namespace UnityEngine
     {
         const string file = "PlayerPrefs.txt";
 
-        static Dictionary<string, int> Read()
-        {
-            return File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
-        }
+        // Read once, at first use; every change is written back at once.
+        static Dictionary<string, int> prefs = File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
 
-        static void Write(Dictionary<string, int> prefs)
+        static void Write()
         {
             File.WriteAllLines(file, prefs.Select(p => p.Key + "=" + p.Value));
         }
 
         public static int GetInt(string key)
         {
-            Read().TryGetValue(key, out int value);
+            prefs.TryGetValue(key, out int value);
             return value;
         }
 
         public static bool HasKey(string key)
         {
-            return Read().ContainsKey(key);
+            return prefs.ContainsKey(key);
         }
 
         public static void SetInt(string key, int value)
         {
-            Dictionary<string, int> prefs = Read();
             prefs[key] = value;
-            Write(prefs);
+            Write();
         }
 
         public static void DeleteAll()
         {
-            Write(new Dictionary<string, int>());
+            prefs.Clear();
+            Write();
         }
     }
 

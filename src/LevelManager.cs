@@ -76,9 +76,9 @@ public class LevelManager : MonoBehaviour
        
                // Reloads the count from PlayerPrefs on each tick, so changes made elsewhere show
                // up within one second. A life is only given when the countdown hits 0 and the
-               // count is not 5.
+               // count is below 5.
                life_count = PlayerPrefs.GetInt("LifeCount");
-               if (life_count != 5)
+               if (life_count < 5)
                {
                
                 NextLifeIn.text = "" + Clocker(timer_counter); // will display string format counter

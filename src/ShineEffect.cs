@@ -46,6 +46,7 @@ public class ShineEffect : MonoBehaviour {
         {
             AdsManager.ShowAds();
             start = false;
+            CancelInvoke("Effect");
         }
 
     }

@@ -119,6 +119,11 @@ public class GameTests
         string output = Run("click PlayButton", "wait 2", "wait 300");
         Assert.Contains("LevelScreen/Lives: 4\nLevelScreen/NextLife: NEXT LIFE IN - 04:59\n", output);
         Assert.Contains("LevelScreen/Lives: 5\nLevelScreen/NextLife: FULL LIFE, Enjoy !\n", LastScreen(output));
+
+        // Above five, as after lives granted while full, the timer gives none.
+        PlayerPrefs.SetInt("LifeCount", 7);
+        Run("click PlayButton", "click Level1", "click InformerPlay", "wait 301");
+        Assert.Equal(6, PlayerPrefs.GetInt("LifeCount"));
     }
 
     [Fact]
@@ -152,6 +157,6 @@ public class GameTests
         Assert.Contains("CoinReward/CoinCount: \n", output);
         output = Run("call CoinReward SetActive True", "wait 2");
         Assert.Contains("CoinReward/CoinCount: 50\n", LastScreen(output));
-        Assert.Contains("ad: AdsManager ads\n", output);
+        Assert.Single(output.Split('\n'), l => l == "ad: AdsManager ads");
     }
 }

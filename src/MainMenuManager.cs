@@ -29,7 +29,6 @@ public class MainMenuManager : MonoBehaviour
         Number_lives.text = "" + PlayerPrefs.GetInt("LifeCount");
         // LevelValue is stored counting from 0 and displayed counting from 1.
         Level_num.text = "" + (PlayerPrefs.GetInt("LevelValue") + 1);
-        AudioSource _temp = GetComponent<AudioSource>();
     }
     public void Play()
     {

@@ -178,8 +178,7 @@ public class LevelManager : MonoBehaviour
     {
       
             // At least one life is needed. With none, the shop opens instead of the pop-up.
-            int life_c = life_count - 1;
-            if (life_c >= 0)
+            if (life_count > 0)
             {
 
 
